@@ -321,7 +321,7 @@ public class LevelMenu : MonoBehaviour, StartAppWrapper.AdEventListener, StartAp
 						Destroy(halimanu.GetComponent<Animator>());
 					Destroy(ManuFire);
                     Invoke("ShowAdmobInstertitial", UnityEngine.Random.Range(0.1f, 2.0f));
-                  
+                    showLevelMenu = true;
                 }
             }
         }

@@ -106,6 +106,7 @@ public class RuleTests : SceneTest {
         Scenes.Step();
         Scenes.Wait(0.3f);
         gun.Shoot();
+        gun.Shoot();
         Assert.Equal(29, gun.Clip);
         Assert.Equal(1, Live("Shell(Clone)"));
         Scenes.Wait(0.25f);

@@ -138,21 +138,17 @@ namespace UnityEngine {
     public class Light : Behaviour {
     }
 
-    /// Keeps the velocity that the forces give it (a mass of 1); the flight itself is not simulated.
+    /// The physics is not simulated: forces are taken and have no effect.
     public class Rigidbody : Component {
         public bool freezeRotation;
-        public Vector3 velocity, angularVelocity;
 
         public void AddForce(Vector3 force) {
-            AddForce(force, ForceMode.Force);
         }
 
         public void AddForce(Vector3 force, ForceMode mode) {
-            velocity = velocity + (mode == ForceMode.Impulse ? force : force * Time.fixedDeltaTime);
         }
 
         public void AddTorque(Vector3 torque) {
-            angularVelocity = angularVelocity + torque * Time.fixedDeltaTime;
         }
     }
 
@@ -213,7 +209,7 @@ namespace UnityEngine {
 
     public enum KeyCode { Escape }
     public enum PlayMode { StopSameLayer }
-    public enum ForceMode { Force, Impulse }
+    public enum ForceMode { Impulse }
     public enum AnimationCullingType { AlwaysAnimate }
     public enum RuntimePlatform { Android, WindowsEditor }
     public enum AndroidActivityIndicatorStyle { Large }

@@ -114,11 +114,7 @@ public class JobTests : SceneTest {
 
     [Fact]
     public void Gun_fires_kicks_flashes_then_bolts_the_next_round() {
-        Scenes.Load("Field");
-        Gun gun = Scenes.gun;
-        gun.totalBulletsFireInSingleShoot = 3;
-        Scenes.Step();
-        Scenes.Wait(0.3f);
+        Gun gun = FieldGun(g => g.totalBulletsFireInSingleShoot = 3);
         gun.Shoot();
         gun.Shoot();
         Assert.Equal(3, Live("Bullet(Clone)"));
@@ -142,11 +138,7 @@ public class JobTests : SceneTest {
 
     [Fact]
     public void Gun_reload_refills_the_clip_from_the_ammo_pack() {
-        Scenes.Load("Field");
-        Gun gun = Scenes.gun;
-        gun.InfinityAmmo = false;
-        Scenes.Step();
-        Scenes.Wait(0.3f);
+        Gun gun = FieldGun(g => g.InfinityAmmo = false);
         gun.Shoot();
         Scenes.Wait(1.5f);
         Assert.Equal(29, gun.Clip);

@@ -100,11 +100,7 @@ public class RuleTests : SceneTest {
 
     [Fact]
     public void Semi_auto_chambers_from_the_clip_at_once() {
-        Scenes.Load("Field");
-        Gun gun = Scenes.gun;
-        gun.SemiAuto = true;
-        Scenes.Step();
-        Scenes.Wait(0.3f);
+        Gun gun = FieldGun(g => g.SemiAuto = true);
         gun.Shoot();
         gun.Shoot();
         Assert.Equal(29, gun.Clip);
@@ -119,13 +115,7 @@ public class RuleTests : SceneTest {
     [InlineData(false, 10, 0)]
     [InlineData(true, 30, 10)]
     public void Empty_clip_reloads_from_a_short_ammo_pack(bool infinity, int clip, int pack) {
-        Scenes.Load("Field");
-        Gun gun = Scenes.gun;
-        gun.currentBulletsInMagazine = 0;
-        gun.AmmoPackMax = 10;
-        gun.InfinityAmmo = infinity;
-        Scenes.Step();
-        Scenes.Wait(0.3f);
+        Gun gun = FieldGun(g => { g.currentBulletsInMagazine = 0; g.AmmoPackMax = 10; g.InfinityAmmo = infinity; });
         gun.Shoot();
         Scenes.Wait(1.2f);
         Assert.Equal(pack, gun.AmmoPack);
@@ -134,12 +124,7 @@ public class RuleTests : SceneTest {
 
     [Fact]
     public void Out_of_ammo_clicks_and_waits_for_the_fire_rate() {
-        Scenes.Load("Field");
-        Gun gun = Scenes.gun;
-        gun.currentBulletsInMagazine = 0;
-        gun.AmmoPackMax = 0;
-        Scenes.Step();
-        Scenes.Wait(0.3f);
+        Gun gun = FieldGun(g => { g.currentBulletsInMagazine = 0; g.AmmoPackMax = 0; });
         gun.Shoot();
         Scenes.Wait(1);
         Debug.lines.Clear();

@@ -24,6 +24,15 @@ public abstract class SceneTest {
         Scenes.Step();
     }
 
+    /// The Field scene, its gun given these inspector values before Awake and past the first FireRate.
+    protected static Gun FieldGun(System.Action<Gun> inspector) {
+        Scenes.Load("Field");
+        inspector(Scenes.gun);
+        Scenes.Step();
+        Scenes.Wait(0.3f);
+        return Scenes.gun;
+    }
+
     /// Clicks the first button drawn with that text (and style, when given).
     protected static void Click(string text, string style = null) {
         List<GUI.Drawn> buttons = GUI.drawn.FindAll(d => d.kind == "button");

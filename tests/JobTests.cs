@@ -147,7 +147,7 @@ public class JobTests : SceneTest {
         Assert.True(gun.animation.IsPlaying("Reload"));
         Scenes.Wait(0.5f);
         Assert.Equal(30, gun.Clip);
-        Assert.Equal(60, gun.AmmoPack);
+        Assert.Equal(89, gun.AmmoPack);
     }
 
     [Fact]

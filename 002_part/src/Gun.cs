@@ -333,16 +333,16 @@ public class Gun : MonoBehaviour {
                             }
                             else
                             {
-                                // With ClipSize 30 and AmmoPack 20: Clip = 20 and AmmoPack = 0.
-                                // InfinityAmmo refills without touching AmmoPack.
-                                if (AmmoPack >= ClipSize)
+                                // The rounds left in Clip stay. With ClipSize 30, Clip 5 and AmmoPack 20:
+                                // Clip = 25 and AmmoPack = 0. InfinityAmmo refills without touching AmmoPack.
+                                if (AmmoPack >= ClipSize - Clip)
                                 {
+                                    AmmoPack -= ClipSize - Clip;
                                     Clip = ClipSize;
-                                    AmmoPack -= ClipSize;
                                 }
                                 else
                                 {
-                                    Clip = AmmoPack;
+                                    Clip += AmmoPack;
                                     AmmoPack = 0;
                                 }
                             }
@@ -485,9 +485,9 @@ public class Gun : MonoBehaviour {
                         if (Bullets)
                         {
                             Camera normalCamera=this.NormalCamera as Camera;
-                            // The spawn point is the bottom-left screen corner on the near plane.
+                            // The spawn point is the screen centre, under the crosshair, on the near plane.
                             // Its direction comes from the camera's forward vector.
-                            Vector3 bulletPosition = normalCamera.ScreenToWorldPoint(new Vector3(0,0,normalCamera.nearClipPlane));
+                            Vector3 bulletPosition = normalCamera.ScreenToWorldPoint(new Vector3(Screen.width/2f,Screen.height/2f,normalCamera.nearClipPlane));
                             // The first pellet has no offset. Each later pellet is moved on one
                             // random axis by -0.3 to 0.4.
                             if (i != 0)
@@ -528,11 +528,10 @@ public class Gun : MonoBehaviour {
                             
                             Vector3 transfScale = Flash.transform.localScale;
                             // Integer division and an int Random.Range: FlashSize 4 gives 2 or 3,
-                            // so x is 0.02 or 0.03. y and z copy the x of the previous shot,
-                            // because they read the transform rather than transfScale.
+                            // so x is 0.02 or 0.03, and y and z take the same size.
                             transfScale.x = Random.Range(FlashSize / 2, FlashSize) / 100f;
-                            transfScale.y = Flash.transform.localScale.x;
-                            transfScale.z = Flash.transform.localScale.x;
+                            transfScale.y = transfScale.x;
+                            transfScale.z = transfScale.x;
                             Flash.transform.localScale = transfScale;
                             Flash.transform.Rotate(Vector3.forward, Random.Range(0, 360));
                         }

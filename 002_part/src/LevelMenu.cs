@@ -217,6 +217,15 @@ public class LevelMenu : MonoBehaviour, StartAppWrapper.AdEventListener, StartAp
         AppTrackerAndroid.onModuleCachedEvent += onModuleCachedEvent;
     }
 
+    // The Leadbolt events are static: the menu leaves them when its scene is unloaded.
+    void OnDestroy()
+    {
+        AppTrackerAndroid.onModuleClosedEvent -= onModuleClosedEvent;
+        AppTrackerAndroid.onModuleFailedEvent -= onModuleFailedEvent;
+        AppTrackerAndroid.onModuleLoadedEvent -= onModuleLoadedEvent;
+        AppTrackerAndroid.onModuleCachedEvent -= onModuleCachedEvent;
+    }
+
     private void ResizeSpriteToScreen()
     {
         // Scale is reset to 1 before measuring bounds. Otherwise the new scale would be multiplied

@@ -181,11 +181,12 @@ public class Status:MonoBehaviour {
     }
 
     //recursive copy
-    public void CopyTransformsRecurse(Transform src,GameObject dst) {
+    public void CopyTransformsRecurse(Transform src,GameObject dst,bool root=true) {
         dst.transform.position=src.position;
         dst.transform.rotation=src.rotation;
 
-        if(actioncam&&(actioncam.ObjectLookAtRoot==gameObject)&&ragdollReplace!=null) {
+        // The ragdoll gets its impulse once, at the top of the copy.
+        if(root&&actioncam&&(actioncam.ObjectLookAtRoot==gameObject)&&ragdollReplace!=null) {
             actioncam.ObjectLookAt=ragdollReplace.LootAtObject.gameObject;
 
             if(ragdollReplace.GetComponent<Rigidbody>()) {
@@ -199,7 +200,7 @@ public class Status:MonoBehaviour {
             // pose.
             Transform curSrc=src.Find(child.name);
             if(curSrc) {
-                CopyTransformsRecurse(curSrc,child.gameObject);
+                CopyTransformsRecurse(curSrc,child.gameObject,false);
             }
         }
     }

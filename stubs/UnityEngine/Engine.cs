@@ -23,8 +23,10 @@ namespace UnityEngine {
         internal static HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         static HashSet<KeyCode> keysPressed = new HashSet<KeyCode>();
 
-        /// Leaves the scene: its objects and all that was pending for them.
+        /// Leaves the scene: OnDestroy for its awoken scripts, then its objects and all that was
+        /// pending for them.
         public static void Clear() {
+            foreach (MonoBehaviour b in Behaviours()) if (b.awoken) Send(b, "OnDestroy");
             objects.Clear();
             invokes.Clear();
             routines.Clear();

@@ -90,10 +90,9 @@ public class Gun : MonoBehaviour {
         {
             audiosource = audio;
         }
-        Camera camera=NormalCamera as Camera;
-        if (camera)
+        if (NormalCamera)
         {
-            fovTemp = camera.fieldOfView;
+            fovTemp = NormalCamera.fieldOfView;
         }
         // AmmoIn is kept at 0 or 1.
         if (AmmoIn > 1)
@@ -126,9 +125,8 @@ public class Gun : MonoBehaviour {
         this.Zooming = false;
         IndexZoom = 0;
         transform.localPosition = positionTemp - Vector3.up;
-        Camera camera=NormalCamera as Camera;
-        if(camera){
-        	camera.fieldOfView = fovTemp;
+        if(NormalCamera){
+        	NormalCamera.fieldOfView = fovTemp;
         }
     }
 
@@ -188,8 +186,7 @@ public class Gun : MonoBehaviour {
 
     void Update()
     {
-        Camera normalCamera = this.NormalCamera as Camera;
-        if (HideGunWhileZooming && FPSmotor && normalCamera.enabled)
+        if (HideGunWhileZooming && FPSmotor && NormalCamera.enabled)
         {
         	// Runs even while the gun is inactive.
         	FPSmotor.HideGun(!Zooming);
@@ -399,12 +396,12 @@ public class Gun : MonoBehaviour {
                 MouseSensitiveZoom = MouseSensitive * 0.16f / 10 * ZoomFOVLists[IndexZoom];
                 // Closes a tenth of the remaining FOV gap each frame, so the speed depends on
                 // frame rate.
-                normalCamera.fieldOfView += (ZoomFOVLists[IndexZoom] - normalCamera.fieldOfView) / 10f;
+                NormalCamera.fieldOfView += (ZoomFOVLists[IndexZoom] - NormalCamera.fieldOfView) / 10f;
             }
         }
         else
         {
-            NormalCamera.camera.fieldOfView += (fovTemp - normalCamera.fieldOfView) / 10f;
+            NormalCamera.fieldOfView += (fovTemp - NormalCamera.fieldOfView) / 10f;
         }
         if (audiosource != null)
         {
@@ -484,10 +481,9 @@ public class Gun : MonoBehaviour {
                     {
                         if (Bullets)
                         {
-                            Camera normalCamera=this.NormalCamera as Camera;
                             // The spawn point is the screen centre, under the crosshair, on the near plane.
                             // Its direction comes from the camera's forward vector.
-                            Vector3 bulletPosition = normalCamera.ScreenToWorldPoint(new Vector3(Screen.width/2f,Screen.height/2f,normalCamera.nearClipPlane));
+                            Vector3 bulletPosition = NormalCamera.ScreenToWorldPoint(new Vector3(Screen.width/2f,Screen.height/2f,NormalCamera.nearClipPlane));
                             // The first pellet has no offset. Each later pellet is moved on one
                             // random axis by -0.3 to 0.4.
                             if (i != 0)
@@ -510,8 +506,8 @@ public class Gun : MonoBehaviour {
                             }
 
                             
-                            GameObject bullet = Instantiate(Bullets, bulletPosition, normalCamera.gameObject.transform.rotation) as GameObject;
-                            bullet.transform.forward = normalCamera.transform.forward;
+                            GameObject bullet = Instantiate(Bullets, bulletPosition, NormalCamera.gameObject.transform.rotation) as GameObject;
+                            bullet.transform.forward = NormalCamera.transform.forward;
                             //Add some destruction timer
                             Destroy(bullet, LifeTimeBullet);
 
@@ -601,8 +597,7 @@ public class Gun : MonoBehaviour {
             return;
         }
 
-        Camera normalCamera = this.NormalCamera as Camera;
-        if (normalCamera.enabled)
+        if (NormalCamera.enabled)
         {
             if (!Zooming)
             {

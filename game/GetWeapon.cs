@@ -114,8 +114,7 @@ public class GetWeapon : MonoBehaviour
 
 		
 
-		string flag = SecurePlayerPrefs.GetString ("MusicOn", "True", Global.PASSWORD);
-		isMusicOn = (flag == "True" ? true : false);
+		isMusicOn = SecurePlayerPrefs.GetString ("MusicOn", "True", Global.PASSWORD) == "True";
 
 
 		List<Weapon> purchasedWeapons= WeaponsFromPreferences ();

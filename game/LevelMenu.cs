@@ -138,7 +138,7 @@ public class LevelMenu : MonoBehaviour, StartAppWrapper.AdEventListener, StartAp
         SW = Screen.width;
         SH = Screen.height;
         // Stored as a string, and any value other than "True" means muted.
-        isMusicOn = SecurePlayerPrefs.GetString("MusicOn", "True", Global.PASSWORD) == "True" ? true : false;
+        isMusicOn = SecurePlayerPrefs.GetString("MusicOn", "True", Global.PASSWORD) == "True";
         // A stored value that can't be parsed falls back to 1.
         if (!int.TryParse(SecurePlayerPrefs.GetString("unlockLevel", "1", Global.PASSWORD), out unlockedLevels))
             unlockedLevels = 1;

@@ -37,7 +37,7 @@ public class MainMenu : MonoBehaviour
 		androidPlugin.ShowAdmobBanner();
         // Uses the same "MusicOn" key as LevelMenu. Applying it to AudioListener.pause makes mute
         // last across launches.
-        isMusicOn = SecurePlayerPrefs.GetString("MusicOn","True", Global.PASSWORD) == "True" ? true :false;
+        isMusicOn = SecurePlayerPrefs.GetString("MusicOn","True", Global.PASSWORD) == "True";
 		if(isMusicOn)
 		{
    		   AudioListener.pause = false;

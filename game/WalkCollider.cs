@@ -5,7 +5,7 @@ using UnityEngine;
 [Serializable]
 public class WalkCollider : MonoBehaviour
 {
-	public UnityEngine.GameObject waterWalkParticles;
+	public GameObject waterWalkParticles;
 
 	public virtual void OnTriggerEnter(Collider other)
 	{
@@ -14,9 +14,9 @@ public class WalkCollider : MonoBehaviour
 		if (other.tag == "water" && waterWalkParticles)
 		{
 			// Spawns 0.6 units below this object's origin with its current rotation.
-			UnityEngine.GameObject g = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(waterWalkParticles, new Vector3(gameObject.transform.position.x, gameObject.transform.position.y - 0.6F, gameObject.transform.position.z), gameObject.transform.rotation);
+			GameObject g = (GameObject)Instantiate(waterWalkParticles, new Vector3(gameObject.transform.position.x, gameObject.transform.position.y - 0.6F, gameObject.transform.position.z), gameObject.transform.rotation);
 			// Destroy after 1.5 seconds so each splash clears itself.
-			UnityEngine.Object.Destroy(g, 1.5F);
+			Destroy(g, 1.5F);
 		}
 	}
 }

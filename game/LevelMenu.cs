@@ -246,7 +246,7 @@ public class LevelMenu : MonoBehaviour, StartAppWrapper.AdEventListener, StartAp
         planTexture.transform.localScale = tempScale;
     }
 	public GameObject planTexture;
-	bool isShowManu;
+	bool isPlanTextureResized;
     void Update()
     {
         if (Input.GetKeyDown(KeyCode.Escape))
@@ -256,8 +256,8 @@ public class LevelMenu : MonoBehaviour, StartAppWrapper.AdEventListener, StartAp
         }
 		
 		// Runs once, on the first Update.
-		if(!isShowManu){
-			isShowManu = true;
+		if(!isPlanTextureResized){
+			isPlanTextureResized = true;
 			ResizeSpriteToScreen();
 		}
     }

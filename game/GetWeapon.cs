@@ -224,7 +224,7 @@ public class GetWeapon : MonoBehaviour
 
 				}
 				else{
-					errorMsg="Insufficient gold. Play game successfull missions "+"to "+"get gold, "+"Hit on head for maximum gold.";
+					errorMsg="Insufficient gold. Play game successfull missions to get gold, Hit on head for maximum gold.";
 					showErrorLabel=true;
 					//hide error message after 8 seconds
 					Invoke("HideErrorLabel",8f);

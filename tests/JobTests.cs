@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// One test a job of ../shared/JOBS.md, run from its scene or its public call.
+/// One test for each thing the game does, run from its scene or its public call.
 public class JobTests : SceneTest {
     [Fact]
     public void MainMenu_shows_gold_mutes_shares_quits_and_plays() {
